@@ -4,7 +4,6 @@ namespace peldetec.songbook.Droid {
 	
 	
 	/// <summary>Helper classes for accessing Android SDK resources in a type-safe manner.</summary>
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.2.120")]
 	public partial class Resource {
 		
 		

@@ -5,7 +5,6 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Util;
-using AndroidX.Core.Content;
 using peldetec.songbook.Droid.Services;
 using Xamarin.Essentials;
 using Xamarin.Forms.Platform.Android;
