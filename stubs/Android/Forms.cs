@@ -73,8 +73,23 @@ namespace Xamarin.Forms.Platform.Android
 		{
 			Xamarin.Forms.Application.Current = application;
 			if (application.MainPage is Shell shell)
-				((IShellContentController)shell.CurrentItem.CurrentItem.CurrentItem).GetOrCreateContent();
+			{
+				shell.PropertyChanged += (sender, e) =>
+				{
+					if (e.PropertyName == nameof(Shell.CurrentState))
+						Show(shell);
+				};
+				Show(shell);
+			}
 			((IPageController)application.MainPage).SendAppearing();
+		}
+
+		// The renderer makes a Shell tab's page when the tab is first shown (the page then gets
+		// Appearing), and a page with a renderer is platform-enabled: its alerts reach the screen.
+		static void Show(Shell shell)
+		{
+			((IShellContentController)shell.CurrentItem.CurrentItem.CurrentItem).GetOrCreateContent();
+			shell.CurrentPage.IsPlatformEnabled = true;
 		}
 	}
 }
