@@ -129,9 +129,7 @@ namespace peldetec.songbook.ViewModels
                 PlayerCode = Player.PlayerCode;
                 IsActive = Player.IsActive;
                 IsBusy = true;
-                // Appends without clearing, so a second load of the same page would list songs
-                // twice.
-                Songs.AddRange(Player.Songs);
+                Songs.ReplaceRange(Player.Songs);
             }
             catch (Exception ex)
             {
