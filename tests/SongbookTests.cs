@@ -41,17 +41,19 @@ public class SongbookTests : IClassFixture<AppFixture>
     {
         var device = Opened<PlayerDetailViewModel>(((PlayerViewModel)Current.BindingContext).Items[0]);
         Until(() => device.Songs.Count > 0 && !device.IsBusy, "the device's songs");
-        Thread.Sleep(100);
+        Thread.Sleep(100); // the list fills both on opening and on appearing: both have to finish
         return device;
     }
 
-    static ItemDetailViewModel OpenPlaylist(int id)
+    ItemDetailViewModel OpenPlaylist(int id)
     {
+        var links = app.Rows<PlaylistSong>().Count(link => link.PlaylistId == id);
         Shell.Current.GoToAsync("//ItemsPage").Wait();
         var playlists = (ItemsViewModel)Current.BindingContext;
         Until(() => playlists.Items.Any(playlist => playlist.Id == id), "the playlist in the list");
         var playlist = Opened<ItemDetailViewModel>(playlists.Items.Single(item => item.Id == id));
-        Until(() => playlist.Playlist?.Id == id && !playlist.IsBusy, "the playlist's songs");
+        Until(() => playlist.Playlist?.Id == id && playlist.Songs.Count == links, "the playlist's songs");
+        Thread.Sleep(100); // the list loads both on opening and on appearing: both have to finish
         return playlist;
     }
 
