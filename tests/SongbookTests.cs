@@ -130,7 +130,7 @@ public class SongbookTests : IClassFixture<AppFixture>
     [Fact]
     public void AddToPlaylist_LinksTheSongOnce()
     {
-        var id = AppFixture.NewPlaylist("Road trip");
+        var id = AppFixture.NewPlaylist("Road trip", 99); // a link to a song that the catalogue no longer holds
         OpenSong(OpenDevice().Songs, "1001");
         for (var time = 0; time < 2; time++)
         {
@@ -143,7 +143,7 @@ public class SongbookTests : IClassFixture<AppFixture>
             Tap(popup, "Close");
             Assert.Null(NavigationExtensions.ShowingPopup);
         }
-        Assert.Equal(new[] { 1 }, app.Rows<PlaylistSong>().Where(link => link.PlaylistId == id).Select(link => link.SongId));
+        Assert.Equal(new[] { 99, 1 }, app.Rows<PlaylistSong>().Where(link => link.PlaylistId == id).Select(link => link.SongId));
     }
 
     [Fact]

@@ -66,8 +66,8 @@ namespace peldetec.songbook.Services
         }
 
         /// <summary>
-        /// Returns Song rows in playlist order, with a null entry for each PlaylistSong whose
-        /// SongId has no matching song.
+        /// Returns Song rows in playlist order, skipping each PlaylistSong whose SongId has no
+        /// matching song.
         /// </summary>
         public async Task<IEnumerable<Song>> GetPlaylistSongsFromSongsByIdAsync(int playlistId)
         {

@@ -62,9 +62,8 @@ namespace peldetec.songbook.Services
             var songsInPlaylist = new List<Song>();
             foreach (var item in playlistSongs)
             {
-                // Ids that are missing from Songs add null instead of being skipped, so counts
-                // match the PlaylistSong rows.
-                songsInPlaylist.Add(songs.Where(x => x.Id == item.SongId).FirstOrDefault());
+                // Ids that are missing from Songs are skipped, so no caller gets a null song.
+                songsInPlaylist.AddRange(songs.Where(x => x.Id == item.SongId).Take(1));
             }
             return songsInPlaylist;
         }
