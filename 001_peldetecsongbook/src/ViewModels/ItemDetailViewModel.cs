@@ -238,10 +238,9 @@ namespace peldetec.songbook.ViewModels
                     }
                     else
                     {
-                        // Throws if any SongId is not an integer; Songs stays cleared and
-                        // SortCount is not reset.
+                        // A SongId that is not an integer sorts after the numbered songs.
                         Songs.AddRange(PlaylistSongs
-                            .OrderBy(x => Convert.ToInt32(x.SongId))
+                            .OrderBy(x => int.TryParse(x.SongId, out int number) ? number : int.MaxValue)
                             .ToList());
 
                         // Display toast message to the user after sorting successfully
