@@ -20,6 +20,8 @@ namespace peldetec.songbook.Droid
 	public class SplashActivity : FormsAppCompatActivity
 	{
 		static readonly string TAG = "X:" + typeof(SplashActivity).Name;
+		// Set on the first resume, so a later resume of this splash screen does not start up again.
+		bool startupStarted;
 
 		public override void OnCreate(Bundle savedInstanceState, PersistableBundle persistentState)
 		{
@@ -31,6 +33,9 @@ namespace peldetec.songbook.Droid
 		protected override void OnResume()
 		{
 			base.OnResume();
+			if (startupStarted)
+				return;
+			startupStarted = true;
 			// Startup runs on a worker task so the file copy and database setup do not block the
 			// UI thread while the splash screen shows.
 			Task startupWork = new(() => { Startup(); });
