@@ -63,7 +63,6 @@ namespace peldetec.songbook.Droid
 			await Task.Run(async () =>
 			{
 				await SQLiteService.Init();
-				return;
 			});
 
 			Log.Debug(TAG, "Startup work is finished - starting MainActivity.");

@@ -14,34 +14,31 @@ namespace peldetec.songbook.Services
     {
         public async Task<int> AddItemAsync(Playlist item)
         {
-            var playlist = await SQLiteService.AddPlaylist(item);
-            return playlist;
+            return await SQLiteService.AddPlaylist(item);
         }
 
         public async Task<bool> DeleteItemAsync(int id)
         {
             await SQLiteService.RemovePlaylist(id);
-            return await Task.FromResult(true);
+            return true;
         }
 
         public async Task<Playlist> GetItemAsync(int id)
         {
             // Loads all playlists and filters in memory; returns null when no playlist has this
             // id.
-            var playlist = (await SQLiteService.GetPlaylists()).Where(x => x.Id == id).FirstOrDefault();
-            return playlist;
+            return (await SQLiteService.GetPlaylists()).Where(x => x.Id == id).FirstOrDefault();
         }
 
         public async Task<IEnumerable<Playlist>> GetItemsAsync(bool forceRefresh = false)
         {
-            var playlists = await SQLiteService.GetPlaylists();
-            return playlists;
+            return await SQLiteService.GetPlaylists();
         }
 
         public async Task<bool> UpdateItemAsync(Playlist item)
         {
             await SQLiteService.UpdatePlaylist(item);
-            return await Task.FromResult(true);
+            return true;
         }
 
         /// <summary>
@@ -49,20 +46,18 @@ namespace peldetec.songbook.Services
         /// </summary>
         public async Task<int> AddPlaylistSongAsync(PlaylistSong item)
         {
-            var playlistSongId = await SQLiteService.AddPlaylistSong(item);
-            return playlistSongId;
+            return await SQLiteService.AddPlaylistSong(item);
         }
 
         public async Task<IEnumerable<PlaylistSong>> GetPlaylistSongsByIdAsync(int playlistId)
         {
-            var playlist = await SQLiteService.GetPlaylistSongs(playlistId);
-            return playlist;
+            return await SQLiteService.GetPlaylistSongs(playlistId);
         }
 
         public async Task<bool> DeletePlaylistSongAsync(int id)
         {
             await SQLiteService.RemovePlaylistSong(id);
-            return await Task.FromResult(true);
+            return true;
         }
 
         /// <summary>
@@ -71,8 +66,7 @@ namespace peldetec.songbook.Services
         /// </summary>
         public async Task<IEnumerable<Song>> GetPlaylistSongsFromSongsByIdAsync(int playlistId)
         {
-            var songs = await SQLiteService.GetPlaylistSongsFromSongs(playlistId);
-            return songs;
+            return await SQLiteService.GetPlaylistSongsFromSongs(playlistId);
         }
     }
 }

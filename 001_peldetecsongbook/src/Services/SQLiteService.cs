@@ -19,14 +19,12 @@ namespace peldetec.songbook.Services
 
         public static async Task<IEnumerable<Song>> GetSongs()
         {
-            var songsList = await db.Table<Song>().ToListAsync();
-            return songsList;
+            return await db.Table<Song>().ToListAsync();
         }
 
         public static async Task<IEnumerable<Playlist>> GetPlaylists()
         {
-            var playlists = await db.Table<Playlist>().ToListAsync();
-            return playlists;
+            return await db.Table<Playlist>().ToListAsync();
         }
 
         public static async Task<int> AddPlaylist(Playlist playlist)
@@ -34,8 +32,7 @@ namespace peldetec.songbook.Services
             await db.InsertAsync(playlist);
             // last_insert_rowid is per connection, so this read has to go to the connection that
             // did the insert.
-            var id = await db.ExecuteScalarAsync<int>("SELECT last_insert_rowid()");
-            return id;
+            return await db.ExecuteScalarAsync<int>("SELECT last_insert_rowid()");
         }
 
         public static async Task RemovePlaylist(int id)
@@ -70,16 +67,14 @@ namespace peldetec.songbook.Services
 
         public static async Task<IEnumerable<PlaylistSong>> GetPlaylistSongs(int playlistId)
         {
-            var playlistSongs = await db.Table<PlaylistSong>().Where(x => x.PlaylistId == playlistId).ToListAsync();
-            return playlistSongs;
+            return await db.Table<PlaylistSong>().Where(x => x.PlaylistId == playlistId).ToListAsync();
         }
 
         public static async Task<int> AddPlaylistSong(PlaylistSong playlistSong)
         {
             await db.InsertAsync(playlistSong);
             // Same per-connection caveat as AddPlaylist.
-            var id = await db.ExecuteScalarAsync<int>("SELECT last_insert_rowid()");
-            return id;
+            return await db.ExecuteScalarAsync<int>("SELECT last_insert_rowid()");
         }
 
         public static async Task RemovePlaylistSong(int id)

@@ -44,8 +44,7 @@ namespace peldetec.songbook.Services
             var player = players.Where(x => x.Id == id).FirstOrDefault();
             if (player != null)
             {
-                // The cast relies on GetSongs returning the List produced by ToListAsync.
-                var songs = (List<Song>)await SQLiteService.GetSongs();
+                var songs = await SQLiteService.GetSongs();
                 // Contains is a substring test, so the code "K-8" also matches a Player value such
                 // as "K-88".
                 player.Songs = songs.Where(x => x.Player.Contains(player.PlayerCode)).ToList();

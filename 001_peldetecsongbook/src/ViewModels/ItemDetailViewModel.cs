@@ -119,10 +119,9 @@ namespace peldetec.songbook.ViewModels
                 this.Id = Playlist.Id;
                 this.Name = Playlist.Name;
 
-                var songs = await PlaylistDataStore.GetPlaylistSongsFromSongsByIdAsync(itemId);
                 // The cast requires the store to return a List; any other type throws and leaves
                 // the previous songs shown.
-                PlaylistSongs = (List<Song>)songs;
+                PlaylistSongs = (List<Song>)await PlaylistDataStore.GetPlaylistSongsFromSongsByIdAsync(itemId);
 
                 Songs.Clear();
                 Songs.AddRange(PlaylistSongs);

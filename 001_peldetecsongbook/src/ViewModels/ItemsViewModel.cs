@@ -34,9 +34,6 @@ namespace peldetec.songbook.ViewModels
             try
             {
                 Items.Clear();
-                var items = await PlaylistDataStore.GetItemsAsync(true);
-
-                // The store is read twice; only the second result fills the list.
                 Items.AddRange(await PlaylistDataStore.GetItemsAsync(true));
             }
             catch (Exception)

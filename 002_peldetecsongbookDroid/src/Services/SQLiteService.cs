@@ -49,14 +49,12 @@ namespace peldetec.songbook.Droid.Services
 
 		static async Task<int> SetDatabaseToVersion(int version)
 		{
-			var returnVal = await db.ExecuteScalarAsync<int>("pragma user_version = " + version);
-			return returnVal;
+			return await db.ExecuteScalarAsync<int>("pragma user_version = " + version);
 		}
 
 		static async Task<int> GetDatabaseVersion()
 		{
-			var version = await db.ExecuteScalarAsync<int>("pragma user_version");
-			return version;
+			return await db.ExecuteScalarAsync<int>("pragma user_version");
 		}
 
 		static async Task UpgradeDatabaseIfNecessary()
