@@ -66,12 +66,12 @@ namespace peldetec.songbook.ViewModels
                 if (exists == null)
                 {
                     // The duplicate check compares SongId, but the link row stores the song's Id.
-                    var PlaylistSongToAdd = new PlaylistSong()
+                    var playlistSongToAdd = new PlaylistSong()
                     {
                         PlaylistId = playlist.Id,
                         SongId = song.Id
                     };
-                    await PlaylistDataStore.AddPlaylistSongAsync(PlaylistSongToAdd);
+                    await PlaylistDataStore.AddPlaylistSongAsync(playlistSongToAdd);
 
                     // Display toast message to the user after adding playlist song successfully
 

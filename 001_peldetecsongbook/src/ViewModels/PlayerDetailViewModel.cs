@@ -11,7 +11,7 @@ using Xamarin.Forms.Xaml;
 namespace peldetec.songbook.ViewModels
 {
     /// <summary>
-    /// Shell sets ItemId from the query string, which loads the singer and their songs.
+    /// Shell sets ItemId from the query string, which loads the player and its songs.
     /// </summary>
     [QueryProperty(nameof(ItemId), nameof(ItemId))]
     public class PlayerDetailViewModel : BaseViewModel
@@ -77,7 +77,7 @@ namespace peldetec.songbook.ViewModels
         }
 
         /// <summary>
-        /// Restores the singer's full song list after a search; does nothing until the singer has
+        /// Restores the player's full song list after a search; does nothing until the player has
         /// loaded.
         /// </summary>
         void ExecuteLoadItemsCommand()
@@ -115,7 +115,7 @@ namespace peldetec.songbook.ViewModels
         }
 
         /// <summary>
-        /// Errors are swallowed; a missing singer leaves the fields at their previous values.
+        /// Errors are swallowed; a missing player leaves the fields at their previous values.
         /// </summary>
         public async void LoadItemId(int itemId)
         {
@@ -261,12 +261,12 @@ namespace peldetec.songbook.ViewModels
             }
         }
 
-        // Open song detail page. Pass playerId and songId to get the correct lyrics
+        // Open song detail page. Pass playerId and songId to get the correct song
         async void OnSongSelected(Song song)
         {
             if (song == null)
                 return;
-            // Uses Player.Id, so selecting a song before the singer loads throws.
+            // Uses Player.Id, so selecting a song before the player loads throws.
             await Shell.Current.GoToAsync($"{nameof(SongDetailPage)}?PlayerId={Player.Id}&SongId={song.Id}");
         }
     }

@@ -10,12 +10,12 @@ using Xamarin.Forms;
 namespace peldetec.songbook.ViewModels
 {
     /// <summary>
-    /// Displays all the staff in the player list
+    /// Displays all the players in the player list
     /// </summary>
     public class PlayerViewModel : BaseViewModel
     {
         /// <summary>
-        /// Singers shown in the list, refilled on each load.
+        /// Players shown in the list, refilled on each load.
         /// </summary>
         public MvvmHelpers.ObservableRangeCollection<Player> Items { get; }
         public Command LoadItemsCommand { get; }
@@ -55,7 +55,7 @@ namespace peldetec.songbook.ViewModels
         // Call when the page appears
         public void OnAppearing()
         {
-            // Clears the selection so tapping the same singer again fires a change.
+            // Clears the selection so tapping the same player again fires a change.
             IsBusy = true;
             SelectedItem = null;
         }
@@ -76,14 +76,14 @@ namespace peldetec.songbook.ViewModels
             }
         }
 
-        // Open player detail page after pressing a player item. Pass selected player id to get all payer info
+        // Open player detail page after pressing a player item. Pass selected player id to get all player info
 
         async void OnItemSelected(Player item)
         {
             if (item == null)
                 return;
             // This will push the PlayerDetailPage onto the navigation stack
-            await Shell.Current.GoToAsync($"{nameof(PlayerDetailPage)}?{nameof(ItemDetailViewModel.ItemId)}={item.Id}");
+            await Shell.Current.GoToAsync($"{nameof(PlayerDetailPage)}?{nameof(PlayerDetailViewModel.ItemId)}={item.Id}");
         }
     }
 }

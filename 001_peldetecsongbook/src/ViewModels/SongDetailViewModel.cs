@@ -146,8 +146,8 @@ namespace peldetec.songbook.ViewModels
                     };
                     // The new playlist is read back by its generated id so that OnSave receives
                     // the stored row.
-                    var playlistId = await PlaylistDataStore.AddItemAsync(playlist);
-                    var newlyAddedPlaylist = await PlaylistDataStore.GetItemAsync(playlistId);
+                    var newPlaylistId = await PlaylistDataStore.AddItemAsync(playlist);
+                    var newlyAddedPlaylist = await PlaylistDataStore.GetItemAsync(newPlaylistId);
                     AddToPlaylistViewModel viewModel = new AddToPlaylistViewModel();
                     viewModel.OnSave(newlyAddedPlaylist, Song);
                 }

@@ -56,7 +56,7 @@ namespace peldetec.songbook.Views
             if (item != null)
             {
                 _viewModel.OnSave(item, song);
-            };
+            }
         }
     }
 }
