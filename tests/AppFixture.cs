@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using peldetec.songbook.Interfaces;
 using peldetec.songbook.Models;
 using SQLite;
@@ -80,15 +81,27 @@ public static class User
         root is T found && (match == null || match(found)) ? found
         : ((IElementController)root).LogicalChildren.Select(child => Find(child, match)).FirstOrDefault(x => x != null);
 
-    public static void Select(Element root, object row) => Find<CollectionView>(root).SelectedItem = row;
+    // The user acts through the screen, on the main thread; what the act hands on to the main thread
+    // runs before the next act.
+    public static void OnMain(Func<Task> act)
+    {
+        Device.InvokeOnMainThreadAsync(act).Wait();
+        Device.InvokeOnMainThreadAsync(() => { }).Wait();
+    }
 
-    public static void Tap(Element root, string text)
+    public static void GoTo(string route) => OnMain(() => Shell.Current.GoToAsync(route));
+
+    public static void Select(Element root, object row) => OnMain(() => Find<CollectionView>(root).SelectedItem = row);
+
+    public static void Tap(Element root, string text) => OnMain(() =>
     {
         if (root is Page page && page.ToolbarItems.FirstOrDefault(item => item.Text == text) is ToolbarItem item)
             ((IMenuItemController)item).Activate();
         else
             Find<Button>(root, button => button.Text == text).SendClicked();
-    }
+    });
 
-    public static void Type(Element root, string text) => Find<InputView>(root).Text = text;
+    public static void Type(Element root, string text) => OnMain(() => Find<InputView>(root).Text = text);
+
+    static void OnMain(Action act) => OnMain(() => { act(); return Task.CompletedTask; });
 }

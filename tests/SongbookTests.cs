@@ -20,8 +20,8 @@ public class SongbookTests : IClassFixture<AppFixture>
         lock (app.Toasts)
             app.Toasts.Clear();
         foreach (var tab in Shell.Current.CurrentItem.Items)
-            tab.Navigation.PopToRootAsync().Wait();
-        Shell.Current.GoToAsync("//PlayerPage").Wait();
+            OnMain(() => tab.Navigation.PopToRootAsync());
+        GoTo("//PlayerPage");
     }
 
     void Toast(string text) => Until(() => { lock (app.Toasts) return app.Toasts.Contains(text); }, $"the toast \"{text}\"");
@@ -48,7 +48,7 @@ public class SongbookTests : IClassFixture<AppFixture>
     ItemDetailViewModel OpenPlaylist(int id)
     {
         var links = app.Rows<PlaylistSong>().Count(link => link.PlaylistId == id);
-        Shell.Current.GoToAsync("//ItemsPage").Wait();
+        GoTo("//ItemsPage");
         var playlists = (ItemsViewModel)Current.BindingContext;
         Until(() => playlists.Items.Any(playlist => playlist.Id == id), "the playlist in the list");
         var playlist = Opened<ItemDetailViewModel>(playlists.Items.Single(item => item.Id == id));
@@ -168,7 +168,7 @@ public class SongbookTests : IClassFixture<AppFixture>
     [Fact]
     public void PlaylistsTab_AddsANamedPlaylist_AndCancelAddsNothing()
     {
-        Shell.Current.GoToAsync("//ItemsPage").Wait();
+        GoTo("//ItemsPage");
         var playlists = (ItemsViewModel)Current.BindingContext;
         var before = app.Rows<Playlist>().Count;
         Tap(Current, "Add");

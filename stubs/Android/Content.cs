@@ -1,6 +1,8 @@
-// Stand-in for Android.Content: a context starts the activity that an intent names.
+// Stand-in for Android.Content: a context starts the activity that an intent names, on the main
+// thread.
 using System;
 using Android.App;
+using Android.OS;
 
 namespace Android.Content
 {
@@ -8,7 +10,7 @@ namespace Android.Content
 	{
 		public void StartActivity(Intent intent)
 		{
-			((Activity)Activator.CreateInstance(intent.ActivityType)).Launch();
+			MainThread.Post(() => ((Activity)Activator.CreateInstance(intent.ActivityType)).Launch());
 		}
 	}
 

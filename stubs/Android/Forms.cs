@@ -1,6 +1,6 @@
 // Stand-in for the Xamarin.Forms Android platform: Forms.Init hands Xamarin.Forms its platform
 // services, and FormsAppCompatActivity.LoadApplication shows the app's main page as the renderer
-// would. There is no UI thread or native view here: main-thread work runs at once.
+// would. Main-thread work goes to the device's main thread; there is no native view here.
 using System;
 using System.IO;
 using System.Reflection;
@@ -29,13 +29,13 @@ namespace Xamarin.Forms
 
 	class AndroidPlatformServices : IPlatformServices
 	{
-		public bool IsInvokeRequired => false;
+		public bool IsInvokeRequired => !MainThread.IsCurrent;
 
 		public string RuntimePlatform => Device.Android;
 
 		public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
-		public void BeginInvokeOnMainThread(Action action) => action();
+		public void BeginInvokeOnMainThread(Action action) => MainThread.Post(action);
 
 		public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
 
